@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class CityCP : MonoBehaviour
+{
+
+    void OnTriggerEnter(Collider other)
+    {
+
+        // if player
+        if (other.tag == "Player")
+        {
+
+            CityGameController.Instance.NextCP(); // move cp to the next one
+        }
+    }
+
+}
