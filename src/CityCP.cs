@@ -10,7 +10,7 @@ public class CityCP : MonoBehaviour
         if (other.tag == "Player")
         {
 
-            CityGameController.Instance.NextCP(); // move cp to the next one
+            CPController.Instance.NextCP(); // move cp to the next one
         }
     }
 

@@ -85,7 +85,7 @@ public class impactBehaviour : MonoBehaviour {
 		ejectedDriver.hips.velocity = (transform.forward.normalized
 			+ new Vector3 (0, 0.7f, 0)) * GetComponent<RCC_CarControllerV3> ().speed * force_mult;
 
-		CamSlide.Instance.StartSlide(ejectedDriver.hips.transform);
+		CameraSlide.Instance.StartSlide(ejectedDriver.hips.transform);
 
 	}
 }

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// The dummy seated in the car.
+/// </summary>
+public class CarManeken : MonoBehaviour
+{
+    public GameObject Maneken;
+}

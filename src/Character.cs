@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// The driver's ragdoll, ejected from the car.
+/// </summary>
+public class Character : MonoBehaviour
+{
+    public Rigidbody hips;
+}

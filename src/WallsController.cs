@@ -1,0 +1,14 @@
+public class WallsController : CrashCounter
+{
+    public static WallsController Instance;
+
+    void Awake()
+    {
+        Instance = this;
+    }
+
+    public void WallDestructed()
+    {
+        AddCrash();
+    }
+}
