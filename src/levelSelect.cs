@@ -127,8 +127,8 @@ public class levelSelect : MonoBehaviour {
     }
 
     /// <summary>
-    /// Stars for one level, 0..3, from its saved best. These sums decide unlocking, separately from
-    /// the stars drawn by Level0–Level7.
+    /// Stars for one level, 0..3, from its saved best. These sums decide unlocking, by the same
+    /// rules as the stars drawn by Level0–Level7.
     /// </summary>
     int LevelStarCount(int levelNumber)
     {
@@ -140,7 +140,8 @@ public class levelSelect : MonoBehaviour {
                 return Mathf.Clamp(PlayerPrefs.GetInt("CrashTestWallMaxSpeed", 0) / 66, 0 , 3);
                
             case 1:
-               return Mathf.Clamp(PlayerPrefs.GetInt("WallsCrashed", 0) / 70, 0, 3);
+               // 4 is 13 / 3 in integer math, the same divisor Level1 uses.
+               return Mathf.Clamp(PlayerPrefs.GetInt("WallsCrashed", 0) / 4, 0, 3);
                 
 
             case 2:
