@@ -286,6 +286,8 @@ namespace UnityEngine
             routines.Clear();
             toDestroy.Clear();
             pressed.Clear();
+            keysDown.Clear();
+            inFrame = false;
             Opened.Clear();
             Events.Clear();
             BuildOrder = new string[0];
