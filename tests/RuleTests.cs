@@ -211,10 +211,10 @@ public class RuleTests : Scene
     {
         var controller = Add<DesertGameCntrl>("GameController", c => c.countText = Add<Text>("count"));
         var trigger = Add<DesertPropsTrigger>("prop trigger");
-        Engine.Frame();
+        Engine.Run(4.9f);
 
         trigger.gameObject.SendMessage("OnTriggerEnter");
-        Engine.Run(5.1f);
+        Engine.Run(0.2f);
         Assert.Equal(0, controller.count);
         trigger.gameObject.SendMessage("OnTriggerEnter");
         trigger.gameObject.SendMessage("OnTriggerEnter");
