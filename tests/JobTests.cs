@@ -43,11 +43,14 @@ public class JobTests : Scene
     public void DummyChoice()
     {
         var choose = Open("ManekenChoose", Host.ManekenChoose);
-        var camera = choose.CS;
 
+        choose.PreviousManeken();
+        Engine.Run(5);
+        Assert.True(Vector3.Distance(At(20, 1, -3), choose.CS.transform.position) < 0.01f);
+        choose.NextManeken();
         choose.NextManeken();
         Engine.Run(5);
-        Assert.True(Vector3.Distance(At(10, 1, -3), camera.transform.position) < 0.01f);
+        Assert.True(Vector3.Distance(At(10, 1, -3), choose.CS.transform.position) < 0.01f);
 
         choose.ChooseManeken();
         Assert.Equal(1, PlayerPrefs.GetInt("Maneken"));

@@ -23,20 +23,6 @@ public class RuleTests : Scene
     }
 
     [Fact]
-    public void DummyChoiceWrapsBothWays()
-    {
-        var choose = Open("ManekenChoose", Host.ManekenChoose);
-        var camera = choose.CS;
-
-        choose.PreviousManeken();
-        Engine.Run(5);
-        Assert.True(Vector3.Distance(At(20, 1, -3), camera.transform.position) < 0.01f);
-        choose.NextManeken();
-        Engine.Run(5);
-        Assert.True(Vector3.Distance(At(0, 1, -3), camera.transform.position) < 0.01f);
-    }
-
-    [Fact]
     public void GarageSpawnPoint1Then2AndRateUsShownAfter()
     {
         Open("garage", Host.Garage);
