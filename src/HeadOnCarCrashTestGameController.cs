@@ -205,9 +205,6 @@ public class HeadOnCarCrashTestGameController : MonoBehaviour {
 
         this.roundEndPanel.SetActive (true);
         this.roundEndPanel.GetComponent<Animator> ().SetTrigger("gameEnd");
-
-
-        this.StartCoroutine(this.DelayedAd());
     }
 
     IEnumerator DelayedAd()

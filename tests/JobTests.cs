@@ -201,8 +201,13 @@ public class JobTests : Scene
         Assert.Equal("gameEnd", round.roundEndPanel.GetComponent<Animator>().trigger);
         Assert.False(Car.canControl || Bot.enabled);
         Assert.False(round.rateUsPanel.activeSelf);
+        var log = new System.IO.StringWriter();
+        var output = System.Console.Out;
+        System.Console.SetOut(log);
         Engine.Run(1);
+        System.Console.SetOut(output);
         Assert.True(round.rateUsPanel.activeSelf);
+        Assert.Single(log.ToString().Split('\n'), line => line.StartsWith("Advertisement: no ad ready for 'video'"));
     }
 
     [Fact]
