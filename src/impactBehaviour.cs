@@ -25,7 +25,7 @@ public class impactBehaviour : MonoBehaviour {
 
 	void Update ()
 	{
-		if (Input.GetKeyDown (KeyCode.Space))
+		if (Input.GetKeyDown (KeyCode.Space) && !firstCollision)
         {
         	EjectDriver ();
         }
@@ -35,7 +35,7 @@ public class impactBehaviour : MonoBehaviour {
 
 	public void OnCollisionEnter(Collision collision)
 	{
-		// EjectDriver sets firstCollision, so later wall hits do not eject again.
+		// EjectDriver sets firstCollision, so later wall hits and Space presses do not eject again.
 		if (!firstCollision && collision.gameObject.tag == "wall")
 		{
 			EjectDriver();

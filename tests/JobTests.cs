@@ -244,6 +244,10 @@ public class JobTests : Scene
         Assert.Equal(At(0, 1, 7), ragdoll.transform.position);
         Assert.Same(ragdoll.hips.transform, impact.CamFol.target);
         Assert.Equal(135f, ragdoll.hips.velocity.z, 3);
+
+        Engine.PressKey(KeyCode.Space);
+        Engine.Frame();
+        Assert.Equal(At(0, 1, 7), ragdoll.transform.position);
     }
 
     [Fact]
