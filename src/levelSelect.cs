@@ -511,8 +511,8 @@ public class levelSelect : MonoBehaviour {
     }
 
     /// <summary>
-    /// Advances from the level of the current scene and wraps to 0 after the last id. When locked,
-    /// levelID is already the next id, so a finished rewarded video loads that level.
+    /// Advances from the level of the current scene and wraps to 0 after the last id. When the next
+    /// level is locked, levelID is already its id, so a finished rewarded video loads that level.
     /// </summary>
     public void PlayNext()
     {
@@ -526,7 +526,9 @@ public class levelSelect : MonoBehaviour {
                 this.levelID = 0;
             }
 
-            this.AdBlockPanel.SetActive(true);
+            // The lock that counts is the next level's: LoadLevel opens the ad panel only when
+            // that one is locked.
+            this.LoadLevel();
             
         }
         else

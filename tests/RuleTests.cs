@@ -101,6 +101,9 @@ public class RuleTests : Scene
     [Fact]
     public void PlayNextWrapsToTheFirstLevel()
     {
+        Open("SideImpact2CarsCrashTest", Host.LevelSelect).PlayNext();
+        Assert.Equal("WallCrashTest", loaded.Last());
+
         PlayerPrefs.SetInt("CrashTestWallMaxSpeed", 200);
         PlayerPrefs.SetInt("WallsCrashed", 12);
         foreach (var key in new[] { "JumpSpeed", "HeadOnCarCrashSpeed", "RampImpactSpeed", "SideImpactSpeed", "HeadOnCrashSpeed" })
