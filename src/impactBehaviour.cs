@@ -13,7 +13,7 @@ public class impactBehaviour : MonoBehaviour {
 
 	public CrashTestGameController GameController;
 
-	bool firstCollision;
+	bool driverEjected;
 
 	public CameraFollow CamFol;
 
@@ -25,18 +25,18 @@ public class impactBehaviour : MonoBehaviour {
 
 	void Update ()
 	{
-		if (Input.GetKeyDown (KeyCode.Space) && !firstCollision)
+		if (Input.GetKeyDown (KeyCode.Space) && !driverEjected)
         {
         	EjectDriver ();
         }
 	}
 
-	bool check;
+	bool speedHandedOver;
 
 	public void OnCollisionEnter(Collision collision)
 	{
-		// EjectDriver sets firstCollision, so later wall hits and Space presses do not eject again.
-		if (!firstCollision && collision.gameObject.tag == "wall")
+		// EjectDriver sets driverEjected, so later wall hits and Space presses do not eject again.
+		if (!driverEjected && collision.gameObject.tag == "wall")
 		{
 			EjectDriver();
 		} 
@@ -45,9 +45,9 @@ public class impactBehaviour : MonoBehaviour {
 	void OnTriggerEnter()
 	{
 		// Copies the car speed to CrashTestGameController only on the first trigger entered.
-		if (!check) {
+		if (!speedHandedOver) {
 			CrashTestGameController.Instance.speed = GetComponent<RCC_CarControllerV3> ().speed;
-			check = true;
+			speedHandedOver = true;
 		}
 	}
 
@@ -61,7 +61,7 @@ public class impactBehaviour : MonoBehaviour {
 
         CrashTestGameController.Instance.pauseBtn.SetActive (false);
 
-		firstCollision = true;
+		driverEjected = true;
 
 		this.GetComponent<CarManeken> ().Maneken.SetActive (false);
 
